@@ -52,9 +52,9 @@ namespace UDPcastCFE
                     var reader = new StreamReader(client.GetStream());
                     string name;
                     while ((name = await reader.ReadLineAsync()) != null) {
-                        string path = Path.Combine(dest.Text, name);
+                        string path = Path.Combine(dest.Text, Path.GetFileName(name));
                         var receiver = Process.Start(new ProcessStartInfo("udp-receiver",
-                            $"--interface {local} --portbase {port.Value} --nokbd --file \"{path}\"") { UseShellExecute = false });
+                            $"--interface {local} --portbase {port.Value} --nokbd --file \"{path.Replace("\\", "\\\\").Replace("\"", "\\\"")}\"") { UseShellExecute = false });
                         await Task.Run(() => receiver.WaitForExit());
                         log.Items.Add((receiver.ExitCode == 0 ? "Received " : "Failed to receive ") + path);
                     }
