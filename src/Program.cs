@@ -27,9 +27,7 @@ namespace UDPcastCFE
                         case "--dest":
                         case "-d":
                             if (i + 1 < args.Length) {
-                                destination = args[i + 1];
-                                string tmpStr = destination;
-                                destination = tmpStr.TrimEnd(new char[] { '"'});
+                                destination = args[i + 1].TrimEnd(new char[] { '"'});
                             }
                             break;
                         case "--server":
